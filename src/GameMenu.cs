@@ -47,6 +47,7 @@ public class GameMenu : MonoBehaviour {
             case "ExitGame":
                 GameData.Instance.WriteUserData();
                 UIManager.SaveData();
+                Application.Quit();
                 break;
         }
     }

@@ -38,6 +38,7 @@ public class LevelShop : MonoBehaviour {
 	
 	public void Confirm()
 	{
+		UnityCallSDK.U3dCallSDK(money_gold_id.ToString(),new string[]{"购买道具"});
 	}
 	
 	public void Close()
