@@ -41,18 +41,24 @@ public static class Game {
 		return screens.OrderBy(s => s.localPosition.z).ToList();
 	}
 
-	// A button's path ("Close", or "Level_2/SubLevel_1") on the topmost screen that shows it.
-	public static bool Click(string path) {
+	// The part named by path ("Close", or "Level_2/SubLevel_1") on the topmost screen that shows it.
+	static T Find<T>(string path) where T : Component {
 		foreach (Transform screen in Screens())
 			foreach (Transform t in Visible(screen))
-				if (t.GetComponent<UIButtonMessage>() != null && ("/" + Path(t, screen)).EndsWith("/" + path)) {
-					BoxCollider collider = t.GetComponent<BoxCollider>();
-					if (collider == null || collider.enabled)
-						t.GetComponent<UIButtonMessage>().OnClick();
-					Settle();
-					return true;
-				}
-		return false;
+				if (t.GetComponent<T>() != null && ("/" + Path(t, screen)).EndsWith("/" + path))
+					return t.GetComponent<T>();
+		return null;
+	}
+
+	public static bool Click(string path) {
+		UIButtonMessage button = Find<UIButtonMessage>(path);
+		if (button == null)
+			return false;
+		BoxCollider collider = button.GetComponent<BoxCollider>();
+		if (collider == null || collider.enabled)
+			button.OnClick();
+		Settle();
+		return true;
 	}
 
 	public static void Escape() {
@@ -61,14 +67,12 @@ public static class Game {
 	}
 
 	public static bool Slide(string path, float value) {
-		foreach (Transform screen in Screens())
-			foreach (Transform t in Visible(screen))
-				if (t.GetComponent<UISlider>() != null && ("/" + Path(t, screen)).EndsWith("/" + path)) {
-					t.GetComponent<UISlider>().sliderValue = value;
-					Settle();
-					return true;
-				}
-		return false;
+		UISlider slider = Find<UISlider>(path);
+		if (slider == null)
+			return false;
+		slider.sliderValue = value;
+		Settle();
+		return true;
 	}
 
 	// One line from the user: a button path, "Escape", or "<slider> <value>".
@@ -95,14 +99,15 @@ public static class Game {
 				UILabel label = t.GetComponent<UILabel>();
 				UISprite sprite = t.GetComponent<UISprite>();
 				UISlider slider = t.GetComponent<UISlider>();
+				string path = t == screen ? screen.name : Path(t, screen);
 				if (label != null && label.enabled)
-					text.AppendLine("  " + Path(t, screen) + ": \"" + label.text.Replace("\n", " ") + "\"");
+					text.AppendLine("  " + path + ": \"" + label.text.Replace("\n", " ") + "\"");
 				if (sprite != null && sprite.enabled && sprite.spriteName != string.Empty)
-					text.AppendLine("  " + Path(t, screen) + ": [" + sprite.spriteName + "]");
+					text.AppendLine("  " + path + ": [" + sprite.spriteName + "]");
 				if (slider != null)
-					text.AppendLine("  " + Path(t, screen) + ": " + slider.sliderValue.ToString(CultureInfo.InvariantCulture));
+					text.AppendLine("  " + path + ": " + slider.sliderValue.ToString(CultureInfo.InvariantCulture));
 				if (t.GetComponent<UIButtonMessage>() != null)
-					buttons.Add(Path(t, screen));
+					buttons.Add(path);
 			}
 			if (buttons.Count > 0)
 				text.AppendLine("  buttons: " + string.Join(", ", buttons));

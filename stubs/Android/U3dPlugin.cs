@@ -9,6 +9,8 @@ namespace com.obritra.sdk {
 	public static class U3dPlugin {
 		static readonly Dictionary<string, string> modes = new Dictionary<string, string>();
 		static readonly HashSet<string> paid = new HashSet<string>();
+		// The items asked for, purchases and reissues, for tests to read.
+		public static readonly List<string> requests = new List<string>();
 
 		// For tests: the SDK mode of an item, or a purchase of it that the player pays for.
 		public static void SetMode(string item, string mode) {
@@ -22,6 +24,7 @@ namespace com.obritra.sdk {
 		public static void Clear() {
 			modes.Clear();
 			paid.Clear();
+			requests.Clear();
 		}
 
 		public static string U3dCallIOSBackString(string funcName, string param1, string param2) {
@@ -31,12 +34,14 @@ namespace com.obritra.sdk {
 
 		// The answer comes back as UnitySendMessage("UnityCallSDK", "SDKCallU3D", item) does: on the next frame.
 		public static void U3dCallIOS(string funcName, string param1, string param2) {
+			requests.Add(funcName);
 			string answer = paid.Remove(funcName) ? funcName : "106";
 			Engine.Post(() => GameObject.Find("UnityCallSDK").SendMessage("SDKCallU3D", answer));
 		}
 
 		// Nothing was bought that was not delivered: nothing to reissue.
 		public static void U3dCallSDKReissueProp(string funcName, string param1, string param2) {
+			requests.Add(funcName);
 		}
 	}
 }

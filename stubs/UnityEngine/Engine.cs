@@ -60,9 +60,11 @@ namespace UnityEngine {
 					coroutines.Remove(co);
 			}
 			Input.released.Clear();
-			foreach (GameObject go in pending.ToArray())
+			while (pending.Count > 0) {
+				GameObject go = pending[0];
+				pending.RemoveAt(0);
 				DestroyNow(go);
-			pending.Clear();
+			}
 		}
 
 		static void DestroyNow(GameObject go) {
