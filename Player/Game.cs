@@ -1,6 +1,5 @@
 // The start: does the Unity player's part and no more. It builds what the game's first scene holds,
 // steps frames, and turns a user's clicks, keys and slider moves into what NGUI would send.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

@@ -54,7 +54,7 @@ public class UISlider : MonoBehaviour {
 public class UITweener : MonoBehaviour {
 	public GameObject eventReceiver;
 	public string callWhenFinished;
-	public float factor;
+	float factor;
 	bool forward = true;
 	bool playing;
 

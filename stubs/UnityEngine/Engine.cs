@@ -183,11 +183,9 @@ namespace UnityEngine {
 	public class BoxCollider : Behaviour {
 	}
 
+	// No sound device: playing is silent.
 	public class AudioSource : Behaviour {
-		public bool isPlaying;
-
 		public void Play() {
-			isPlaying = true;
 		}
 	}
 

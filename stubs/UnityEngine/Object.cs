@@ -48,8 +48,6 @@ namespace UnityEngine {
 			components.Add(transform);
 		}
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool activeInHierarchy {
 			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
