@@ -117,7 +117,7 @@ public class GameOver : MonoBehaviour {
     void NextLevel() {
         //当前为最后通关
         //至此游戏已经通关了。
-        if (GameLevel.current_level_id == 8 && GameLevel.next_sub_level_id == 3)
+        if (GameLevel.current_level_id == 8 && GameLevel.current_sub_level_id == 3)
         {
             Debug.Log("wotiaole");
 			NGUITools.Destroy(this.gameObject);

@@ -154,7 +154,12 @@ public class JobTests : GameTest {
 
 	[Fact]
 	public void MoneyGoldShop_ConfirmsAPackAndBuysItOnlyWhenPaid() {
+		Battle("MoneyGoldShop", UIManager.GameState.run);
+		Assert.Equal(0f, Time.timeScale);
+		Click("Close");
+		Assert.Equal(1f, Time.timeScale);
 		Click("StartGame", "MoneyShop");
+		Assert.Same(Screen("MoneyGoldShop").GetComponent<MoneyGoldShop>(), MoneyGoldShop.Instance);
 		Assert.Equal("15000金币", Text("MoneyGoldShop", "List/Item1/Title"));
 		Assert.Equal("¥2", Text("MoneyGoldShop", "List/Item1/Price"));
 		Click("Button1");
@@ -263,7 +268,11 @@ public class JobTests : GameTest {
 	[Fact]
 	public void GameOver_NextLevelAfterTheLastSubLevelEndsTheGame() {
 		UserData.Instance.setPassedUserLevelAndSubLevelId(8, 2);
-		Click("StartGame", "Level_8/SubLevel_3");
+		Click("StartGame", "Level_8/SubLevel_2");
+		Battle("GameOver", UIManager.GameState.GameWin);
+		Click("NextLevel");
+		Assert.Equal(new[] { 8, 3 }, new[] { GameLevel.current_level_id, GameLevel.current_sub_level_id });
+		Assert.Equal(string.Empty, Application.loadedLevelName);
 		Battle("GameOver", UIManager.GameState.GameWin);
 		Click("NextLevel");
 		Assert.Equal("GameOver", Application.loadedLevelName);

@@ -23,6 +23,12 @@ namespace UnityEngine {
 			return go;
 		}
 
+		// The first active object's component of that type, or null.
+		public static Object FindObjectOfType(Type type) {
+			GameObject found = Engine.objects.Find(go => go.activeInHierarchy && go.GetComponent(type) != null);
+			return found == null ? null : found.GetComponent(type);
+		}
+
 		public override string ToString() {
 			return name + " (" + GetType().Name + ")";
 		}
