@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class HintShop : MonoBehaviour {
-	public static HintShop Reissuesintshop;
+	public static HintShop hintshop;
 	public string prop_name;
 	public string lastUI;
 	public UIManager.GameState preGameState;
@@ -104,9 +104,9 @@ public class HintShop : MonoBehaviour {
 		
 		mp = MoneyPropConfig.Instance.getMoneyPropByPropName(prop_name);
 		mg = MoneyGoldConfig.Instance.getMoneyGoldByItemId(mp.prop_id);
-		int _int=MoneyPropConfig.Instance.StringToPropId(prop_name);
+		int prop_id=MoneyPropConfig.Instance.StringToPropId(prop_name);
 		Debug.Log("prop_name"+prop_name.ToString());
-		UserData.Instance.AddUserProp(_int,4,mp.ratio);
+		UserData.Instance.AddUserProp(prop_id,4,mp.ratio);
 		GameData.Instance.WriteUserData();
 		NGUITools.Destroy(this.gameObject);
 	}
