@@ -80,7 +80,7 @@ public class GameLevel : MonoBehaviour {
 		
 		Hashtable ht = LevelConfig.Instance.getNextLevelAndSubLevelId( UserData.Instance.max_passed_level_id,  UserData.Instance.max_passed_sub_level_id);
 		int lid = (int)ht["next_level_id"];
-        level_label[1].GetComponent<UILabel>().text = lid.ToString();
+        level_label[1].text = lid.ToString();
 		
 		for(int i = 0; i < levels.Length; i++) {
 			int level_id = int.Parse( levels[i].name.Substring("Level_".Length) );

@@ -73,9 +73,9 @@ public class GoldShop : MonoBehaviour
 				goalLevel = level+1;
 			}
 			PropLevel prop = GoldPropConfig.Instance.GetGoldPropByPropAndLevel(prop_id,goalLevel);
-			price_labels[i].text = prop.cost.ToString()+"\n"+((GoldProp)GoldPropConfig.Instance.gold_prop_list[prop_id]).unit.ToString();
-			levelbar_sprites[i].fillAmount= (float)level/(float)max_level;
-			title_labels[i].text = ((GoldProp)GoldPropConfig.Instance.gold_prop_list[prop_id]).name.ToString();
+			price_labels[i].text = prop.cost.ToString()+"\n"+((GoldProp)GoldPropConfig.Instance.gold_prop_list[prop_id]).unit;
+			levelbar_sprites[i].fillAmount= (float)level/max_level;
+			title_labels[i].text = ((GoldProp)GoldPropConfig.Instance.gold_prop_list[prop_id]).name;
 		}
 		gold_num_label.text = UserData.Instance.player_gold_num.ToString();
 	}

@@ -15,13 +15,13 @@ public class HintShop : MonoBehaviour {
 		Time.timeScale = 0.0f;
 		MoneyProp mp= MoneyPropConfig.Instance.getMoneyPropByPropName(prop_name);
 			
-			GameObject hintText0 = base.transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Label").gameObject;
-			GameObject hintText1 = base.transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Label1").gameObject;
-			GameObject hintText2 = base.transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Label2").gameObject;
-			GameObject hintText3 = base.transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Label3").gameObject;
+			GameObject hintText0 = transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Label").gameObject;
+			GameObject hintText1 = transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Label1").gameObject;
+			GameObject hintText2 = transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Label2").gameObject;
+			GameObject hintText3 = transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Label3").gameObject;
 			
-			GameObject confirmText0 = base.transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Confirm").FindChild("Label").gameObject;
-			GameObject confirmText1 = base.transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Confirm").FindChild("Label1").gameObject;
+			GameObject confirmText0 = transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Confirm").FindChild("Label").gameObject;
+			GameObject confirmText1 = transform.FindChild("Camera").FindChild("Anchor").FindChild("ConfirmPanel").FindChild("Confirm").FindChild("Label1").gameObject;
 			
 			string[] returnDataArray0 = UnityCallSDK.U3dCallSDKReturnString(MoneyPropConfig.Instance.StringToPropId(prop_name).ToString(),new string[]{MoneyPropConfig.Instance.StringToPropId(prop_name).ToString()}).Split(',');
 		if(returnDataArray0[0]=="2"||returnDataArray0[0]=="3")
@@ -105,7 +105,7 @@ public class HintShop : MonoBehaviour {
 		mp = MoneyPropConfig.Instance.getMoneyPropByPropName(prop_name);
 		mg = MoneyGoldConfig.Instance.getMoneyGoldByItemId(mp.prop_id);
 		int prop_id=MoneyPropConfig.Instance.StringToPropId(prop_name);
-		Debug.Log("prop_name"+prop_name.ToString());
+		Debug.Log("prop_name"+prop_name);
 		UserData.Instance.AddUserProp(prop_id,4,mp.ratio);
 		GameData.Instance.WriteUserData();
 		NGUITools.Destroy(this.gameObject);

@@ -13,7 +13,7 @@ public class Information : MonoBehaviour
 		}
 		isClickButton = false;
 		NGUITools.Destroy(this.gameObject);
-		UIManager.UIManagerScript.ShowBackGround((int)0,0f);
+		UIManager.UIManagerScript.ShowBackGround(0,0f);
 		UIManager.UIManagerScript.ShowGameMenu();
 	}
 }

@@ -44,7 +44,7 @@ public class LevelShop : MonoBehaviour {
 	public void Close()
 	{
 		UIManager.UIManagerScript.CloseBackGround();
-		UIManager.UIManagerScript.ShowBackGround((int)1,0f);
+		UIManager.UIManagerScript.ShowBackGround(1,0f);
 		UIManager.UIManagerScript.ShowGameLevel();
 		NGUITools.Destroy(this.gameObject);
 	}

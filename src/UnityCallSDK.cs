@@ -141,7 +141,7 @@ public class UnityCallSDK : MonoBehaviour {
             else if (s == "11")
             {
                 int prop_id0 = MoneyPropConfig.Instance.StringToPropId("FixBox");
-                UserData.Instance.AddUserProp(prop_id0, 2, (int)moneyGold.gold);
+                UserData.Instance.AddUserProp(prop_id0, 2, moneyGold.gold);
                 RemoveUI();
                 Time.timeScale = 1;
 
@@ -149,21 +149,21 @@ public class UnityCallSDK : MonoBehaviour {
             else if (s == "12")
             {
                 int prop_id1 = MoneyPropConfig.Instance.StringToPropId("Speed");
-                UserData.Instance.AddUserProp(prop_id1, 2, (int)moneyGold.gold);
+                UserData.Instance.AddUserProp(prop_id1, 2, moneyGold.gold);
                 RemoveUI();
                 Time.timeScale = 1;
             }
             else if (s == "14")
             {
                 int prop_id3 = MoneyPropConfig.Instance.StringToPropId("Shield");
-                UserData.Instance.AddUserProp(prop_id3, 2, (int)moneyGold.gold);
+                UserData.Instance.AddUserProp(prop_id3, 2, moneyGold.gold);
                 RemoveUI();
                 Time.timeScale = 1;
             }
             else if (s == "15")
             {
                 int prop_id4 = MoneyPropConfig.Instance.StringToPropId("FirePower");
-                UserData.Instance.AddUserProp(prop_id4, 2, (int)moneyGold.gold);
+                UserData.Instance.AddUserProp(prop_id4, 2, moneyGold.gold);
                 RemoveUI();
                 Time.timeScale = 1;
             }
@@ -174,10 +174,10 @@ public class UnityCallSDK : MonoBehaviour {
                 int prop_id4 = MoneyPropConfig.Instance.StringToPropId("FirePower");
                 int prop_id3 = MoneyPropConfig.Instance.StringToPropId("Shield");
                 int prop_id1 = MoneyPropConfig.Instance.StringToPropId("Speed");
-                UserData.Instance.AddUserProp(prop_id0, 2, (int)moneyGold.gold);
-                UserData.Instance.AddUserProp(prop_id4, 2, (int)moneyGold.gold);
-                UserData.Instance.AddUserProp(prop_id3, 2, (int)moneyGold.gold);
-                UserData.Instance.AddUserProp(prop_id1, 2, (int)moneyGold.gold);
+                UserData.Instance.AddUserProp(prop_id0, 2, moneyGold.gold);
+                UserData.Instance.AddUserProp(prop_id4, 2, moneyGold.gold);
+                UserData.Instance.AddUserProp(prop_id3, 2, moneyGold.gold);
+                UserData.Instance.AddUserProp(prop_id1, 2, moneyGold.gold);
                 UserData.Instance.AddGold(50000);
                 RemoveUI();
                 Time.timeScale = 1;
@@ -343,25 +343,25 @@ public class UnityCallSDK : MonoBehaviour {
                 else if (item == "11")
                 {
                     int prop_id0 = MoneyPropConfig.Instance.StringToPropId("FixBox");
-                    UserData.Instance.AddUserProp(prop_id0, 4, (int)moneyGold.gold);
+                    UserData.Instance.AddUserProp(prop_id0, 4, moneyGold.gold);
                     GameData.Instance.WriteUserData();
                 }
                 else if (item == "12")
                 {
                     int prop_id1 = MoneyPropConfig.Instance.StringToPropId("Speed");
-                    UserData.Instance.AddUserProp(prop_id1, 4, (int)moneyGold.gold);
+                    UserData.Instance.AddUserProp(prop_id1, 4, moneyGold.gold);
                     GameData.Instance.WriteUserData();
                 }
                 else if (item == "14")
                 {
                     int prop_id3 = MoneyPropConfig.Instance.StringToPropId("Shield");
-                    UserData.Instance.AddUserProp(prop_id3, 4, (int)moneyGold.gold);
+                    UserData.Instance.AddUserProp(prop_id3, 4, moneyGold.gold);
                     GameData.Instance.WriteUserData();
                 }
                 else if (item == "15")
                 {
                     int prop_id4 = MoneyPropConfig.Instance.StringToPropId("FirePower");
-                    UserData.Instance.AddUserProp(prop_id4, 4, (int)moneyGold.gold);
+                    UserData.Instance.AddUserProp(prop_id4, 4, moneyGold.gold);
                     GameData.Instance.WriteUserData();
                 }
                 else if (item == "16")
@@ -370,10 +370,10 @@ public class UnityCallSDK : MonoBehaviour {
                     int prop_id4 = MoneyPropConfig.Instance.StringToPropId("FirePower");
                     int prop_id3 = MoneyPropConfig.Instance.StringToPropId("Shield");
                     int prop_id1 = MoneyPropConfig.Instance.StringToPropId("Speed");
-                    UserData.Instance.AddUserProp(prop_id0, 4, (int)moneyGold.gold);
-                    UserData.Instance.AddUserProp(prop_id4, 4, (int)moneyGold.gold);
-                    UserData.Instance.AddUserProp(prop_id3, 4, (int)moneyGold.gold);
-                    UserData.Instance.AddUserProp(prop_id1, 4, (int)moneyGold.gold);
+                    UserData.Instance.AddUserProp(prop_id0, 4, moneyGold.gold);
+                    UserData.Instance.AddUserProp(prop_id4, 4, moneyGold.gold);
+                    UserData.Instance.AddUserProp(prop_id3, 4, moneyGold.gold);
+                    UserData.Instance.AddUserProp(prop_id1, 4, moneyGold.gold);
                     UserData.Instance.AddGold(50000);
                     GameData.Instance.WriteUserData();
                 }
