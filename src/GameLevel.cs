@@ -90,9 +90,8 @@ public class GameLevel : MonoBehaviour {
 			} else {
 				flag_sprite.GetComponent<UISprite>().spriteName = "level_locked";
 			}
-			for(int j = 1; j <= LevelConfig.Instance.max_sub_level_num; j++) {
-				int sub_level_id = j;
-				GameObject button_sub_level = levels[i].transform.FindChild("SubLevel_" + j).gameObject;
+			for(int sub_level_id = 1; sub_level_id <= LevelConfig.Instance.max_sub_level_num; sub_level_id++) {
+				GameObject button_sub_level = levels[i].transform.FindChild("SubLevel_" + sub_level_id).gameObject;
 				if(isSubLevelOpenForUser(level_id, sub_level_id)) {
 					button_sub_level.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "sublevel_unlocked";
 				} else {
