@@ -33,7 +33,7 @@ public class GameOver : MonoBehaviour {
 		{
             UserData.Instance.setPassedUserLevelAndSubLevelId(GameLevel.current_level_id, GameLevel.current_sub_level_id);
 			result.ChangeSprite("win_bg");
-			next_level_button.transform.localScale = new Vector3(1f,1f,1f);
+			next_level_button.transform.localScale = Vector3.one;
 			next_level_button.enabled = true;
 		}
         GameData.Instance.WriteUserData();
