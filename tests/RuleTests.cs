@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on.
+// The rules the features rest on.
 public class RuleTests : GameTest {
 	[Theory]
 	[InlineData(0, 0, 1, 1)]

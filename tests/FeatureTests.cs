@@ -4,8 +4,8 @@ using com.obritra.sdk;
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, clicking as a user does from the start.
-public class JobTests : GameTest {
+// One test a feature of the game, clicking as a user does from the start.
+public class FeatureTests : GameTest {
 	[Fact]
 	public void Start_ShowsMainMenuOnBackgroundAndItsButtonsAnswer() {
 		Assert.Equal(new[] { "MainMenu", "BackGround0" }, Open());
